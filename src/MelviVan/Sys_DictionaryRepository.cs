@@ -2,8 +2,6 @@ using Newtonsoft.Json.Linq;
 using System.Collections;
 using DORDEBEXWCS_Core.App;
 using DORDEBEXWCS_Core.BaseRepository;
-using DORDEBEXWCS_Core.Helper;
-using DORDEBEXWCS_Core.Utilities;
 using DORDEBEXWCS_ISystemRepository;
 using DORDEBEXWCS_Model.Models;
 using DORDEBEXWCS_Model.Models.System;
