@@ -1,12 +1,10 @@
 using Newtonsoft.Json.Linq;
-using System.Collections;
 using DORDEBEXWCS_Core.App;
 using DORDEBEXWCS_Core.BaseRepository;
 using DORDEBEXWCS_ISystemRepository;
 using DORDEBEXWCS_Model.Models;
 using DORDEBEXWCS_Model.Models.System;
 using DORDEBEXWCS_DTO.System;
-using System.Runtime.CompilerServices;
 
 namespace MelviVan
 {
