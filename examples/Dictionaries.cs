@@ -2,6 +2,7 @@
 // follow (none: super admin), from the database in MELVIVAN_DB, else the local melvivan:
 // dotnet run examples/Dictionaries.cs -- <dicNo,dicNo,...> [roleId ...]
 #:project ../src/MelviVan/MelviVan.csproj
+#:package Newtonsoft.Json@13.0.3
 #:property PublishAot=false
 using DORDEBEXWCS_Core.App;
 using DORDEBEXWCS_Core.BaseRepository;

@@ -1,4 +1,3 @@
-using Newtonsoft.Json.Linq;
 using DORDEBEXWCS_Core.App;
 using DORDEBEXWCS_Core.BaseRepository;
 using DORDEBEXWCS_ISystemRepository;
