@@ -52,7 +52,7 @@ namespace MelviVan
         {
             try
             {
-                var list = (from e in (List<dynamic>)QueryDynamicDataBySql(sql)
+                return (from e in QueryDynamicDataBySql(sql)
                             select new SourceKeyVaule()
                             {
                                 id = e.id,
@@ -60,8 +60,6 @@ namespace MelviVan
                                 DicName = e.value,
                                 DicValue = e.key,
                             }).ToList();
-
-                return list;
             }
             catch (Exception ex)
             {
@@ -73,14 +71,12 @@ namespace MelviVan
         {
             try
             {
-                var list = (from e in (List<dynamic>)QueryDynamicDataBySql(sql)
+                return (from e in QueryDynamicDataBySql(sql)
                             select new Sys_DictionaryList()
                             {
                                 DicName = e.value,
                                 DicValue = e.key.ToString()
                             }).ToList();
-
-                return list;
             }
             catch (Exception ex)
             {
@@ -131,10 +127,9 @@ namespace MelviVan
         /// <returns></returns>
         private List<Sys_Dictionary> GetAllDictionary()
         {
-            var list = Db.Queryable<Sys_Dictionary>()
+            return Db.Queryable<Sys_Dictionary>()
                           .Includes(x => x.DicList)
                           .Where(x => x.Enable == 1).ToList();
-            return list;
         }
     }
     public class SourceKeyVaule
