@@ -12,7 +12,6 @@ using Newtonsoft.Json;
 using SqlSugar;
 
 var roleNodes = args.Skip(1).Select(id => new RoleNodes { Id = int.Parse(id) }).ToList();
-User.RoleId = roleNodes.FirstOrDefault()?.Id ?? 0;
 User.IsSuperAdmin = roleNodes.Count == 0;
 var db = new SqlSugarClient(Environment.GetEnvironmentVariable("MELVIVAN_DB") ?? "Server=/run/mysqld/mysqld.sock;User ID=root;Database=melvivan");
 var repository = new Sys_DictionaryRepository(new UnitOfWorkManage(db));

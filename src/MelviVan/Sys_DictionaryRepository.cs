@@ -111,9 +111,6 @@ namespace MelviVan
                 return originalSql;
             }
 
-            var tempRoleNodes = roleNodes.Where(x => x.Id == User.RoleId).Select(s => new RoleNodes { Id = s.Id, ParentId = 0, RoleName = s.RoleName })
-                                         .ToList();
-
             var nodeIds = roleNodes.Select(x => x.Id).ToList();
 
             originalSql = @$"SELECT RoleId as 'key',RoleId AS id,ParentId AS parentId,RoleName as 'value' FROM Sys_Role 
